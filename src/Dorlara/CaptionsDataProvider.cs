@@ -80,7 +80,11 @@ namespace Dorlara {
         }
 
         public Hashtable GetCaptionsData() {
+            setup();
             Hashtable returnData = new Hashtable();
+            foreach (KeyValuePair<int, string> kvp in captionsData) {
+                returnData[kvp.Key] = kvp.Value;
+            }
             return returnData;
         }
 
@@ -143,10 +147,10 @@ namespace Dorlara {
                         string text = (string)captionData.Value;
                         dataList.Add(new KeyValuePair<float, string>(time, text));
                     }
-                    // Descending by time, so the latest entry gets index 1. For example, times
-                    // {0,5} give 5 index 1 and 0 index 2.
+                    // Ascending by time, so the earliest entry gets index 1. For example, times
+                    // {0,5} give 0 index 1 and 5 index 2.
                     dataList.Sort((a, b) => {
-                        return b.Key.CompareTo(a.Key);
+                        return a.Key.CompareTo(b.Key);
                     });
                     for (int i = 0; i < dataList.Count; ++i) {
                         int idx = i + 1;
