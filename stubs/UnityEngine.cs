@@ -68,6 +68,10 @@ namespace UnityEngine {
 	public class MonoBehaviour : Component {
 	}
 
+	public class TextMesh : Component {
+		public string text { get; set; }
+	}
+
 	public class Transform : Component {
 		internal List<Transform> children = new List<Transform>();
 		Transform parentTransform;
