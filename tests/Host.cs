@@ -1,5 +1,4 @@
 using System.Reflection;
-using UnityEngine;
 
 /// <summary>
 /// The engine's part: sets a field that a scene would have held, as the engine's serialiser does.
