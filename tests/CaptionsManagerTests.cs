@@ -5,8 +5,7 @@ using Xunit;
 public class CaptionsManagerTests {
 	static TextMesh AwakenManager(string name) {
 		GameObject display = new GameObject(name);
-		TextMesh label = new GameObject("label").AddComponent<TextMesh>();
-		label.transform.parent = display.transform;
+		TextMesh label = Host.Child(display, "label").AddComponent<TextMesh>();
 		Host.SetField(display.AddComponent<TextCaptionsManager>(), "label", label);
 		display.SendMessage("Awake");
 		return label;

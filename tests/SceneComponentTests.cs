@@ -6,12 +6,6 @@ using UnityEngine;
 using Xunit;
 
 public class SceneComponentTests {
-	static GameObject Child(GameObject parent, string name) {
-		GameObject child = new GameObject(name);
-		child.transform.parent = parent.transform;
-		return child;
-	}
-
 	static Dorlara.Scene SceneOf(CameraAndPlaneCollector collector, GameObject camera) {
 		return Array.Find(collector.Scenes, scene => scene != null && scene.CameraPosition.camera == camera.transform);
 	}
@@ -19,13 +13,13 @@ public class SceneComponentTests {
 	[Fact]
 	public void StartTheProcessPairsCamerasWithPlanes() {
 		GameObject model = new GameObject("$hero$");
-		GameObject cameraA = Child(model, "loc_cam_Angle_A_1");
+		GameObject cameraA = Host.Child(model, "loc_cam_Angle_A_1");
 		cameraA.transform.eulerAngles = new Vector3(10.0f, 30.0f, 5.0f);
-		GameObject cameraB = Child(model, "loc_cam_Angle_B_2");
-		Child(model, "loc_cam_Angle_C_1");
-		Child(model, "plane_Angle_A_3");
-		GameObject planeA = Child(model, "plane_Angle_A_12");
-		GameObject planeB = Child(model, "plane_Angle_B");
+		GameObject cameraB = Host.Child(model, "loc_cam_Angle_B_2");
+		Host.Child(model, "loc_cam_Angle_C_1");
+		Host.Child(model, "plane_Angle_A_3");
+		GameObject planeA = Host.Child(model, "plane_Angle_A_12");
+		GameObject planeB = Host.Child(model, "plane_Angle_B");
 		CameraAndPlaneCollector collector = model.AddComponent<CameraAndPlaneCollector>();
 
 		collector.StartTheProcess();
@@ -41,13 +35,13 @@ public class SceneComponentTests {
 	[Fact]
 	public void CollectorAwakeRegistersRebuildsScenesAndFindsLocators() {
 		GameObject root = new GameObject("collector");
-		GameObject model = Child(root, "model");
-		GameObject hidden = Child(model, "group");
+		GameObject model = Host.Child(root, "model");
+		GameObject hidden = Host.Child(model, "group");
 		hidden.SetActive(false);
-		GameObject camera = Child(hidden, "loc_cam_Angle_A_1");
-		GameObject plane = Child(model, "plane_Angle_A_1");
-		GameObject locator = Child(root, "loc_char_hero");
-		Child(model, "loc_char_deep");
+		GameObject camera = Host.Child(hidden, "loc_cam_Angle_A_1");
+		GameObject plane = Host.Child(model, "plane_Angle_A_1");
+		GameObject locator = Host.Child(root, "loc_char_hero");
+		Host.Child(model, "loc_char_deep");
 		CameraImporter cameraImporter = (CameraImporter)RuntimeHelpers.GetUninitializedObject(typeof(CameraImporter));
 		cameraImporter.metaData = new string[] { "A", "1" };
 		CameraAndPlaneCollector collector = root.AddComponent<CameraAndPlaneCollector>();
