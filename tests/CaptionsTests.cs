@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using Dorlara;
 using Xunit;
@@ -11,7 +12,14 @@ public class CaptionsTests {
 
 	[Fact]
 	public void DataFormatShowsTheCaptionStartedLast() {
-		CaptionsDataProvider.LoadCaptionsDataFromJson("en", Intro);
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		// A culture with a comma decimal separator still reads the dot-formatted time keys.
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try {
+			CaptionsDataProvider.LoadCaptionsDataFromJson("en", Intro);
+		} finally {
+			CultureInfo.CurrentCulture = culture;
+		}
 		CaptionsDataProvider provider = CaptionsDataProvider.getDataProvider("intro");
 
 		Assert.Equal("first", provider.GetCaptionsForTime(0.0f));

@@ -17,6 +17,7 @@ public class SceneComponentTests {
 		cameraA.transform.eulerAngles = new Vector3(10.0f, 30.0f, 5.0f);
 		GameObject cameraB = Host.Child(model, "loc_cam_Angle_B_2");
 		Host.Child(model, "loc_cam_Angle_C_1");
+		Host.Child(model, "loc_cam_Angle_A");
 		Host.Child(model, "plane_Angle_A_3");
 		GameObject planeA = Host.Child(model, "plane_Angle_A_12");
 		GameObject planeB = Host.Child(model, "plane_Angle_B");
@@ -24,8 +25,8 @@ public class SceneComponentTests {
 
 		collector.StartTheProcess();
 
-		Assert.Equal(3, collector.Scenes.Length);
-		Assert.Single(collector.Scenes, scene => scene == null);
+		Assert.Equal(4, collector.Scenes.Length);
+		Assert.Equal(2, Array.FindAll(collector.Scenes, scene => scene == null).Length);
 		Assert.Same(planeA, SceneOf(collector, cameraA).Plane.background);
 		Assert.Same(planeB, SceneOf(collector, cameraB).Plane.background);
 		Assert.Equal("hero", SceneOf(collector, cameraA).ModelName);

@@ -167,10 +167,10 @@ namespace Dorlara {
 			for(int i = 0; i < cameras.Count; ++i) {
 				for(int j = 0; j < backgrounds.Count; ++j) {
 					// Segment 0 must be equal. When the plane has a second segment, it must
-					// contain the camera's second segment.
+					// contain the camera's second segment, so a camera without one is not paired.
 					if(cameras[i].metaData[0] == backgrounds[j].metaData[0]) {
 						if(backgrounds[j].metaData.Length > 1) {
-							if(backgrounds[j].metaData[1].Contains(cameras[i].metaData[1])) {
+							if(cameras[i].metaData.Length > 1 && backgrounds[j].metaData[1].Contains(cameras[i].metaData[1])) {
 								Scenes[i] = new Scene(backgrounds[j], cameras[i], modelName);
 								// Only this path stops at the first match. A plane with a single
 								// segment is assigned, and a later match overwrites it.

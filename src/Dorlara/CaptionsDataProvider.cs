@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections;
+using System.Globalization;
 using SELRIREX.api;
 using UnityEngine;
 
@@ -141,9 +142,8 @@ namespace Dorlara {
                     IDictionary dataInFile = fileInfo["data"] as IDictionary;
                     List<KeyValuePair<float, string>> dataList = new List<KeyValuePair<float, string>>();
                     foreach (DictionaryEntry captionData in dataInFile) {
-                        // float.Parse uses the current culture, so the decimal separator in the
-                        // keys must match it.
-                        float time = float.Parse((string)captionData.Key);
+                        // Time keys are read with a dot decimal separator, whatever the culture.
+                        float time = float.Parse((string)captionData.Key, CultureInfo.InvariantCulture);
                         string text = (string)captionData.Value;
                         dataList.Add(new KeyValuePair<float, string>(time, text));
                     }
@@ -161,7 +161,7 @@ namespace Dorlara {
                     IDictionary starttimesdata = fileInfo["starttimes"] as IDictionary;
                     IDictionary textData = fileInfo["textdata"] as IDictionary;
                     foreach (DictionaryEntry captionData in starttimesdata) {
-                        float starttime = float.Parse((string)captionData.Key);
+                        float starttime = float.Parse((string)captionData.Key, CultureInfo.InvariantCulture);
                         int dataIndex = int.Parse((string)captionData.Value);
                         currentCaptionsData.AddStartTime(starttime, dataIndex);
                     }
