@@ -44,13 +44,12 @@ namespace Dorlara {
             // Setup is lazy and runs at most once after CaptionsData exists. Data loaded later is
             // not picked up by a provider that has already set up.
             setup();
-            IDictionary<float, int> dataPairs = startTimes;
             int captionNumber = 1;
             foreach (float startTime in orderedStartTimes) {
                 if (startTime > t) {
                     break;
                 }
-                captionNumber = dataPairs[startTime];
+                captionNumber = startTimes[startTime];
             }
             if (captionNumber < 1) {
                 captionNumber = 1;
@@ -62,7 +61,7 @@ namespace Dorlara {
             if ((captionsData != null) && captionsData.ContainsKey(currentCaptionNumber)) {
                 // Debug output lists the whole file ahead of the current caption.
                 if (debugMode) {
-                    returnData = "filename: [" + _filename + " currenttime:[" + t + "]" + "\nCaption #" + currentCaptionNumber + " of " + dataPairs.Count + "\n";
+                    returnData = "filename: [" + _filename + " currenttime:[" + t + "]" + "\nCaption #" + currentCaptionNumber + " of " + startTimes.Count + "\n";
                     returnData += "file has " + captionsData.Count + " captions \n";
                     foreach (KeyValuePair<int, string> kvp in captionsData) {
                         returnData += kvp.Key + ": " + kvp.Value + "\n";
@@ -166,8 +165,7 @@ namespace Dorlara {
                         currentCaptionsData.AddStartTime(starttime, dataIndex);
                     }
                     foreach (DictionaryEntry stringData in textData) {
-                        string _key = (string)stringData.Key;
-                        int dataIndex = int.Parse(_key);
+                        int dataIndex = int.Parse((string)stringData.Key);
                         currentCaptionsData.AddTextData(dataIndex, (string)stringData.Value);
                     }
                 }
