@@ -10,18 +10,18 @@ namespace Dorlara {
         enum MGFXType {
             Desktop, Mobile, None
         };
-        UnityEngine.GameObject[] platformMGFX = null;
+        GameObject[] platformMGFX = null;
 
         [SerializeField]
         GameObject mobile;
         [SerializeField]
         GameObject desktop;
         [SerializeField]
-        UnityEngine.GameObject[] mobileExtra;
+        GameObject[] mobileExtra;
         [SerializeField]
-        UnityEngine.GameObject[] desktopExtra;
+        GameObject[] desktopExtra;
         [SerializeField]
-        MGFXRoot.MGFXType editorOverride = MGFXType.None;
+        MGFXType editorOverride = MGFXType.None;
 
         /// <summary>
         /// Static registry of every live root, kept in step by Awake and OnDestroy.
@@ -66,8 +66,8 @@ namespace Dorlara {
         /// The result is cached on first call. In the editor, editorOverride can force Desktop or
         /// Mobile, while None falls back to the real platform.
         /// </summary>
-        public UnityEngine.GameObject[] GetPlatformMGFX() {
-            if(UnityEngine.Application.isEditor && platformMGFX == null) {
+        public GameObject[] GetPlatformMGFX() {
+            if(Application.isEditor && platformMGFX == null) {
                 if(editorOverride == MGFXType.Desktop) {
                     platformMGFX = GetDesktop();
                 } else if (editorOverride == MGFXType.Mobile) {
@@ -84,7 +84,7 @@ namespace Dorlara {
             }
         }
 
-        UnityEngine.GameObject[] GetBasedOnPlatform() {
+        GameObject[] GetBasedOnPlatform() {
             if (GetPlatformType() == MGFXType.Mobile) {
                 return GetMobile();
             } else {
@@ -96,7 +96,7 @@ namespace Dorlara {
         /// The main object, when assigned, comes first, followed by the extras. An empty array
         /// means nothing is assigned for that platform.
         /// </summary>
-        UnityEngine.GameObject[] GetMobile() {
+        GameObject[] GetMobile() {
             List<GameObject> mgfx = new List<GameObject>();
 
             if(mobile != null) {
@@ -108,7 +108,7 @@ namespace Dorlara {
             return mgfx.ToArray();
         }
 
-        UnityEngine.GameObject[] GetDesktop() {
+        GameObject[] GetDesktop() {
             List<GameObject> mgfx = new List<GameObject>();
 
             if(desktop != null) {
@@ -125,7 +125,7 @@ namespace Dorlara {
         /// included, gets desktop graphics.
         /// </summary>
         MGFXType GetPlatformType() {
-            switch (UnityEngine.Application.platform) {
+            switch (Application.platform) {
             case RuntimePlatform.Android:
             case RuntimePlatform.IPhonePlayer:
             case RuntimePlatform.BB10Player:
